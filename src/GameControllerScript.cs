@@ -196,6 +196,12 @@ public class GameControllerScript : MonoBehaviour
 
 	void Start () {
 		try{
+			totalPlayerInGame=1;
+			player1Name="Bowler1";
+			player2Name="Bowler2";
+			userBallSelectionIndex=Constants.BALL_INDEX_DEFAULT;
+			soundStatus=1;
+			chosenLaneIdFull=Constants.LANE_ID_DEFAULT;
 		}catch(System.Exception e){
 			UnityEngine.MonoBehaviour.print("EXCEPTION ACCESSING DB #####............"+e.Message);
 			totalPlayerInGame=1;

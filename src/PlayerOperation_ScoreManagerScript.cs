@@ -125,6 +125,8 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 		isThisPlayerTurn = false;
 		
 		currentFrameFinished = false;
+
+		firstFlag = false;
 	}
 
 
@@ -157,8 +159,7 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 
 		if( gameFinished )
 		{
-			// firstFlag is never cleared, so GameResult is reported at most once per component
-			// instance, even across reInitialize.
+			// firstFlag is cleared by reInitialize, so GameResult is reported once per game.
 			if( firstFlag == false )
 			{
 				firstFlag = true;

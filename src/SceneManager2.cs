@@ -166,6 +166,7 @@ public class SceneManager2 : MonoBehaviour {
 		
 		// 画像をセット
 		loading.SetActive(true);
+		HelpChange();
 	}
 
 	public void Load(string sceneName, float time)
@@ -190,6 +191,7 @@ public class SceneManager2 : MonoBehaviour {
 
 		// 画像をセット
 		loading.SetActive(true);
+		HelpChange();
 	}
 
 	

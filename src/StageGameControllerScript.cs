@@ -507,6 +507,7 @@ public class StageGameControllerScript : MonoBehaviour
 
 	void organizeLaneEnvironment()
 	{
+		drawTexturesBasedOnlane();
 	}
 
 	void drawTexturesBasedOnlane()
@@ -1197,14 +1198,14 @@ public class StageGameControllerScript : MonoBehaviour
     public MessageWindow continueWindow;
     private int finalScore = 0;
     /// <summary>
-    /// Only one continue is offered. After one has been bought, the result uses the score stored
-    /// when the window first opened.
+    /// Only one continue is offered. After one has been bought, the result uses the score after the
+    /// extra frame.
     /// </summary>
     public void ContinueWindow(int score)
     {
         if(continuecount >0)
         {
-            GameResult(finalScore);
+            GameResult(score);
             return;
         }
         finalScore = score;
