@@ -65,6 +65,7 @@ public static class Scenes
 		foreach (string music in System.Enum.GetNames(typeof(MainManager.BgmType))) bgm.Add(Add<AudioSource>(Make("BGM_" + music, main)));
 		var se = new List<AudioSource>();
 		foreach (string sound in System.Enum.GetNames(typeof(MainManager.SoundType))) se.Add(Add<AudioSource>(Make("SE_" + sound, main)));
+		foreach (AudioSource sound in se) sound.clipLength = 1;
 		manager.bgmList = bgm.ToArray();
 		manager.seList = se.ToArray();
 		manager.exitWindow = Window("ExitWindow", main);
@@ -115,7 +116,7 @@ public static class Scenes
 		pinPrefab = Engine.Prefab(Make("Pin"));
 		Add<PinScript>(pinPrefab);
 		Add<Rigidbody>(pinPrefab);
-		Add<AudioSource>(pinPrefab);
+		Add<AudioSource>(pinPrefab).clipLength = 1;
 		Add<BoxCollider>(pinPrefab).size = new Vector3(0.3f, 1, 0.3f);
 		Box<BoxCollider>("Pit", new Vector3(0, 0, -10), new Vector3(10, 3, 2));
 		Box<BoxCollider>("GuterTrigger_L", new Vector3(4, 0, 60), new Vector3(0.5f, 1, 150));
@@ -253,6 +254,7 @@ public static class Scenes
 		stage.getCoinLabel = Label("CoinLabel", result);
 		stage.nextButtonLabel = Label("NextLabel", result);
 		stage.perfectIcon = Make("PerfectIcon", result);
+		stage.perfectIcon.SetActive(false);
 		stage.resultstar_1 = Add<Animator>(Make("ResultStar1", result));
 		stage.resultstar_2 = Add<Animator>(Make("ResultStar2", result));
 		stage.resultstar_3 = Add<Animator>(Make("ResultStar3", result));

@@ -1236,6 +1236,7 @@ public class StageGameControllerScript : MonoBehaviour
             continueWindow.Close();
             continuecount++;
             scoreManagerRef.Continue(); //ギミックの影響を受けるためスコア処理で色々行う
+            restandAllPins(); // the extra frame starts with all ten pins
 
             new JsonController<BowlingJson.LoginJson>(URL.InsertLogDiamond, null, null
             , "generate_id", MainManager.User.GenerateId, "itemtype", 1, "befor_diamond", SaveData.instance.data.diamond + ConstantData.continue_Price, "after_diamond", SaveData.instance.data.diamond

@@ -29,9 +29,9 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene and pending call, so a test starts from nothing.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects) g.destroyed = true;
+			foreach (GameObject g in objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 			objects.Clear(); scenes.Clear(); invokes.Clear(); routines.Clear();
-			pendingLoad = null; activeScene = ""; Time.time = 0; Time.timeScale = 1;
+			pendingLoad = null; activeScene = ""; Time.time = 0; Time.timeScale = 1; Application.quitRequested = false;
 			Input.EndFrame();
 		}
 

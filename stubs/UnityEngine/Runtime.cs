@@ -134,13 +134,17 @@ namespace UnityEngine
 
 	public class Animator : Behaviour { }
 
+	/// <summary>A clip of clipLength seconds ends by itself; with 0 (music) it plays until Stop.</summary>
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
 		public bool mute;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public float clipLength;
+		bool playing;
+		float end;
+		public bool isPlaying { get { return playing && (clipLength <= 0 || Time.time < end); } }
+		public void Play() { playing = true; end = Time.time + clipLength; }
+		public void Stop() { playing = false; }
 	}
 
 	public class ParticleSystem : Component
