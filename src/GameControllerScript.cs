@@ -195,23 +195,12 @@ public class GameControllerScript : MonoBehaviour
 	private Texture2D tex;
 
 	void Start () {
-		try{
-			totalPlayerInGame=1;
-			player1Name="Bowler1";
-			player2Name="Bowler2";
-			userBallSelectionIndex=Constants.BALL_INDEX_DEFAULT;
-			soundStatus=1;
-			chosenLaneIdFull=Constants.LANE_ID_DEFAULT;
-		}catch(System.Exception e){
-			UnityEngine.MonoBehaviour.print("EXCEPTION ACCESSING DB #####............"+e.Message);
-			totalPlayerInGame=1;
-			player1Name="Bowler1";
-			player2Name="Bowler2";
-			userBallSelectionIndex=Constants.BALL_INDEX_DEFAULT;
-			soundStatus=1;
-			chosenLaneIdFull=Constants.LANE_ID_DEFAULT;
-		}finally{
-		}
+		totalPlayerInGame=1;
+		player1Name="Bowler1";
+		player2Name="Bowler2";
+		userBallSelectionIndex=Constants.BALL_INDEX_DEFAULT;
+		soundStatus=1;
+		chosenLaneIdFull=Constants.LANE_ID_DEFAULT;
 
 		// Assumes the full lane id is longer than 32 characters; a shorter one throws here.
 		chosenLaneId = chosenLaneIdFull.Substring(32);

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -153,7 +154,7 @@ namespace UnityEngine
 			}
 			if (m == null) return;
 			try { m.Invoke(target, args); }
-			catch (TargetInvocationException e) { throw e.InnerException; }
+			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float time)
