@@ -5,5 +5,5 @@ public class Constants {
 
 	public const int BALL_INDEX_DEFAULT = 1;
 
-	public const string LANE_ID_DEFAULT = "jp.jalnedor.bowling.lane.select.lane_100";
+	public const string LANE_ID_DEFAULT = "com.example.bowling.lane.select.lane_100";
 }
