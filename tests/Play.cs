@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -70,11 +69,6 @@ public class Play : IDisposable
 	}
 
 	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
-
-	protected static T Field<T>(object o, string name)
-	{
-		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-	}
 
 	/// <summary>The first score board's cells as "balls=total", e.g. "X..=30".</summary>
 	protected static string[] Board()
