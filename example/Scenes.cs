@@ -51,7 +51,6 @@ public static class Scenes
 		GameObject g = Make(name, parent, at.x, at.y, at.z);
 		BoxCollider box = Add<BoxCollider>(g);
 		box.size = size;
-		box.isTrigger = true;
 		return g.GetComponent<T>() ?? Add<T>(g);
 	}
 
@@ -212,7 +211,6 @@ public static class Scenes
 		stage.pinSetter = pinSetter;
 		stage.guid = guide;
 		stage.florCollider = Box<BoxCollider>("Floor", new Vector3(0, -0.1f, 60), new Vector3(9, 0.2f, 150));
-		stage.florCollider.isTrigger = false;
 		float[] rows = { 15.7f, 44.5f, 73.3f, 102.1f };
 		float[] columns = { 3.2f, 1.6f, 0, -1.6f, -3.2f };
 		var lanes = new List<Lane>[4];

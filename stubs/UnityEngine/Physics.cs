@@ -80,7 +80,6 @@ namespace UnityEngine
 	public abstract class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public Vector3 center;
 		/// <summary>The distance along the ray to the first point met, or -1.</summary>
 		internal abstract float Meet(Ray ray);

@@ -53,7 +53,7 @@ namespace UnityEngine
 
 	public sealed class SerializeField : Attribute { }
 
-	public enum KeyCode { None, Escape, Return, Space, Backspace }
+	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
