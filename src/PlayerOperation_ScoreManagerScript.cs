@@ -119,6 +119,10 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 			refGameFrame = (GameFrame)gameFrames[i];
 			refGameFrame.Init();
 		}
+		for (int i = 0; i < frameScoreList.Count; i++)
+		{
+			frameScoreList[i].Reset();
+		}
 		
 		finalScore = 0;
 		

@@ -24,6 +24,7 @@ public class GameTests : Play
 
 		Do("button doGameEnd 1");
 		Assert.False(Open("ResultWindow"));
+		Assert.All(Board(), cell => Assert.Equal("...=", cell));
 		Bowl(3, 4, 3, 4, 3, 4, 3, 4, 3, 4, 3, 4, 3, 4, 3, 4, 7);
 		Throw();
 		Knock(3);
