@@ -95,6 +95,7 @@ public static class Scenes
 		touch.tweenScale.eventReceiver = touch.gameObject;
 		touch.tweenScale.callWhenFinished = "EndTween";
 		touch.particle = Add<ParticleSystem>(Make("Ring", touch.activeFalse));
+		touch.particle.duration = 0.5f;
 		touch.particleBase = Add<ParticleSystem>(Make("Trail"));
 	}
 

@@ -96,6 +96,8 @@ public class SharedTests : Play
 		Assert.Equal(0f, Find<UISprite>("Tap").alpha);
 		Do("touch 100 200 ended");
 		Assert.False(Find<ParticleSystem>("Particle_0").isPlaying);
+		Do("wait 0.2");
+		Assert.Null(GameObject.Find("TouchEffect"));
 	}
 
 	[Fact]

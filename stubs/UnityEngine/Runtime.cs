@@ -149,9 +149,12 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public float duration;
+		bool playing;
+		float end;
+		public bool isPlaying { get { return playing && (duration <= 0 || Time.time < end); } }
+		public void Play() { playing = true; end = Time.time + duration; }
+		public void Stop() { playing = false; }
 		public void Clear() { }
 	}
 }
