@@ -51,6 +51,9 @@ public static class Commands
 				Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 				Engine.Step();
 				return "";
+			case "pause":
+				Engine.Pause(w[1] == "on");
+				return "";
 			case "wait":
 				Engine.Run(Number(w[1]));
 				return "";

@@ -57,6 +57,11 @@ public class SharedTests : Play
 		Assert.True(TimeManager.firstflag);
 		long login = SaveData.logOutTime;
 		Assert.InRange(DateTime.Now.Ticks - login, 0, TimeSpan.TicksPerMinute);
+		Do("wait 1", "pause on");
+		long paused = SaveData.logOutTime;
+		Assert.InRange(paused - login, 1, TimeSpan.TicksPerMinute);
+		Do("pause off");
+		Assert.Equal(paused, SaveData.logOutTime);
 		Application.Quit();
 		Assert.InRange(SaveData.logOutTime - login, 0, TimeSpan.TicksPerMinute);
 	}

@@ -110,6 +110,12 @@ namespace UnityEngine
 			foreach (GameObject g in Live().ToList()) g.SendMessage("OnApplicationQuit");
 		}
 
+		/// <summary>The application is paused or resumed: every object hears OnApplicationPause with the flag.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (GameObject g in Live().ToList()) g.SendMessage("OnApplicationPause", paused);
+		}
+
 		public static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed && !g.asset); }
 
 		internal static IEnumerable<Component> Find(Type type)
