@@ -222,7 +222,7 @@ public class Ball_Stage_Script : MonoBehaviour {
 		if( velocityApplied == true )
 			return;
 		
-		Vector3 newPos = Vector3.zero;
+		Vector3 newPos = transform.position;
 		
 		float movespeed = 4.5f * Time.deltaTime;
 	

@@ -124,6 +124,14 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
             refGameFrame = (GameFrame)gameFrames[axz];
             refGameFrame.Init();
         }
+        for(int i = 0; i < arr_score_msg_under.Length; i++)
+        {
+            arr_score_msg_under[i] = 0;
+        }
+        for (int i = 0; i < frameScoreList.Count; i++)
+        {
+            frameScoreList[i].Reset();
+        }
 
         finalScore = 0;
 
@@ -131,6 +139,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
         //Multiplayer variables
         isThisPlayerTurn = false;
         currentFrameFinished = false;
+        firstFlag = false;
     }
 
     void Update()
@@ -158,7 +167,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
             }
             onGUIFlag = 1;
         }
-        // firstFlag makes ContinueWindow open once per finish; Continue clears it.
+        // firstFlag makes ContinueWindow open once per finish; Continue and reInitialize clear it.
         if (gameFinished == true && firstFlag == false)
         {
             firstFlag = true;
@@ -389,7 +398,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
             //This is the main score column
 
             //Last frame has some special calculation logic
-            if (i == numberOfFrames)
+            if (i == numberOfFrames || GetDidThrow(i, 3))
             {
                 //This is first throw. Only updates this when first throw is actually thrown.
                 //Gutter and pin counts are updated through here
@@ -403,7 +412,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
 
                 if (GetDidThrow(i, 2))
                 {
-                    if (GetScore(i, 1) + GetScore(i, 2) == 10)
+                    if (GetScore(i, 1) < 10 && GetScore(i, 1) + GetScore(i, 2) == 10)
                         insertIntoScoreArrays(i, 2, 256, 64, 11);
                     else
                     {
@@ -418,7 +427,9 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
 
                 if (GetDidThrow(i, 3))
                 {
-                    if (GetScore(i, 3) == 10)
+                    if (GetScore(i, 1) == 10 && GetScore(i, 2) < 10 && GetScore(i, 2) + GetScore(i, 3) == 10)
+                        insertIntoScoreArrays(i, 3, 256, 64, 11);
+                    else if (GetScore(i, 3) == 10)
                         insertIntoScoreArrays(i, 3, 256, 64, 10);
                     else
                         insertIntoScoreArrays(i, 3, 256, 64, GetScoreString(i, 3));
@@ -426,7 +437,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
 
 
 
-                break;
+                continue;
             }
             else
             {
@@ -479,7 +490,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
             //This is the main score column
 
             //Last frame has some special calculation logic
-            if (i == numberOfFrames)
+            if (i == numberOfFrames || GetDidThrow(i, 3))
             {
                 if (GetDidThrow(i, 1))
                 {
@@ -526,7 +537,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
                     }
                 }
 
-                break;
+                continue;
             }
             else
             {
@@ -544,7 +555,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
                     }
                     // Double strike: 10 + 10 plus the first ball two frames on, so X, X, 7 adds
                     // 27.
-                    if ((i + 1 <= currentFrame) && GetDidThrow(i + 1, 1) && (GetScore(i + 1, 1) == 10))
+                    else if ((i + 1 <= currentFrame) && GetDidThrow(i + 1, 1) && (GetScore(i + 1, 1) == 10))
                     {
                         //Double strike
                         if (i + 2 <= currentFrame)
@@ -658,6 +669,8 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
 
             currentScoreElement--;
 
+            gameFrame.bonusThrow = 0;
+            gameFrame.doneBonusThrow = false;
         }
         else if(currentBowl == 2)
         {
@@ -666,8 +679,10 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
             gameFrame.firstThrow = 0;
             gameFrame.doneFirstThrow = false;
             currentScoreElement--;
+            gameFrame.secondThrow = 0;
+            gameFrame.doneSecondThrow = false;
         }
-        else if(currentBowl == 1)
+        else if(currentBowl == 1 && currentFrame > 1)
         {
             currentBowl = 1;
             // At bowl 1 the current frame has no throws, so it steps back and clears the previous

@@ -227,6 +227,7 @@ public class SaveData : MonoBehaviour
 		diamond = data.diamond;
 		VideoRewardCount = data.videoRewardCount;
 		SettingSE = data.settingSE;
+		SelectBallNum = data.selectBall;
 		UserName = data.userName;
 
 		//ステージ星

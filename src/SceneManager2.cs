@@ -43,7 +43,7 @@ public class SceneManager2 : MonoBehaviour {
 	{
 
 		// 既に存在していたら自身を削除.
-		if (instance != null) { Destroy(this); return; }
+		if (instance != null) { Destroy(gameObject); return; }
 		// Singleton.
 		instance = this;
 		

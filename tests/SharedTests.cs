@@ -38,12 +38,14 @@ public class SharedTests : Play
 		Assert.Equal(11, data.data.pt_Color.Count);
 		Assert.Equal(0, data.data.pt_Color[0]);
 		data.data.coin = 120;
+		data.data.selectBall = 2;
 		data.data.stageStar.AddRange(new[] { 3, 1 });
 		data.data.ballSet.Add(new System.Collections.Generic.List<int> { 2, 3, 4, 5 });
 		data.Save();
 		Restart();
 		data = SaveData.instance;
 		Assert.Equal(120, data.data.coin);
+		Assert.Equal(2, data.data.selectBall);
 		Assert.Equal(new[] { 3, 1 }, data.data.stageStar);
 		Assert.Equal(new[] { 2, 3, 4, 5 }, data.data.ballSet[1]);
 		Assert.Equal("1_1_1_1&2_3_4_5", SaveData.BallSetting);
@@ -85,6 +87,8 @@ public class SharedTests : Play
 		Assert.Equal(0f, SceneManager2.instance.fadeSprite.alpha, 3);
 		Assert.NotNull(MainManager.instance);
 		Assert.Null(GameObject.Find("Title"));
+		Engine.Build(() => new GameObject("Copy").AddComponent<SceneManager2>());
+		Assert.Null(GameObject.Find("Copy"));
 	}
 
 	[Fact]
