@@ -412,7 +412,7 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 				
 				if( GetDidThrow( i, 2 ) ) // 2 nd ball done
 				{
-					if( (GetScore( i, 1 ) + GetScore( i, 2 )) == 10 )
+					if( GetScore( i, 1 ) < 10 && (GetScore( i, 1 ) + GetScore( i, 2 )) == 10 )
 					{
 						insertIntoScoreArrays( i, 2, 256, 64, 11 ); // special case, just to denote the spare char image is different
 					}
@@ -428,7 +428,11 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 				
 				if( GetDidThrow( i, 3 ) )
 				{
-					if( GetScore( i, 3 ) == 10 )
+					if( GetScore( i, 1 ) == 10 && GetScore( i, 2 ) < 10 && (GetScore( i, 2 ) + GetScore( i, 3 )) == 10 )
+					{
+						insertIntoScoreArrays( i, 3, 256, 64, 11 );
+					}
+					else if( GetScore( i, 3 ) == 10 )
 					{
 						insertIntoScoreArrays( i, 3, 256, 64, 10 );
 					}

@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using JALNEDOR.Json;
 
 /// <summary>
@@ -1095,10 +1096,10 @@ public class StageGameControllerScript : MonoBehaviour
        
         if (firstFlag)
         {
-            getcoin += (int)(float.Parse(StageMst.Get(stageNo - 1, StageMst.DataOffset.CoinFirst)) * score);
+            getcoin += (int)(float.Parse(StageMst.Get(stageNo - 1, StageMst.DataOffset.CoinFirst), CultureInfo.InvariantCulture) * score);
         } else
         {
-            getcoin += (int)(float.Parse(StageMst.Get(stageNo - 1, StageMst.DataOffset.CoinSecond)) * score);
+            getcoin += (int)(float.Parse(StageMst.Get(stageNo - 1, StageMst.DataOffset.CoinSecond), CultureInfo.InvariantCulture) * score);
         }
 
         new JsonController<BowlingJson.LoginJson>(
@@ -1117,7 +1118,7 @@ public class StageGameControllerScript : MonoBehaviour
             "leaving", -1,
             "line_num", linenum,
             "gutter", gutterCount,
-            "Strike", strikeCount
+            "strike", strikeCount
                 );
 
         if (star > 0)
