@@ -12,7 +12,7 @@ public class GameControllerScript : MonoBehaviour
 	public GameObject ballPrefab;
 	public GameObject pinPrefab;
 	public GameObject playerOperationPrefab;
-	GameObject tempPlayerPrefebRef;
+	GameObject tempPlayerPrefabRef;
 	PlayerOperation_ScoreManagerScript scoreManagerRef,scoreManagerRef2;
 	PlayerOperation_BaseScript baseScriptRef,baseScriptRef2;
 	public CameraControllerScript theCamera;
@@ -352,17 +352,17 @@ public class GameControllerScript : MonoBehaviour
 		aBall= (GameObject)Instantiate(ballPrefab, ballStartPoint.transform.position, ballStartPoint.transform.rotation);
 		aBall.name="strike_ball";
 		
-		tempPlayerPrefebRef=(GameObject)Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
-		baseScriptRef = tempPlayerPrefebRef.GetComponent<PlayerOperation_BaseScript>();
-		scoreManagerRef = tempPlayerPrefebRef.GetComponent<PlayerOperation_ScoreManagerScript>();
+		tempPlayerPrefabRef=(GameObject)Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
+		baseScriptRef = tempPlayerPrefabRef.GetComponent<PlayerOperation_BaseScript>();
+		scoreManagerRef = tempPlayerPrefabRef.GetComponent<PlayerOperation_ScoreManagerScript>();
 		scoreManagerRef.Init();
 		scoreManagerRef.SetGameController(this);
 		scoreManagerRef.setPlayerNameNumberCount(player1Name,1,totalPlayerInGame);
 		
 
-		tempPlayerPrefebRef=(GameObject)Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
-		baseScriptRef2 = tempPlayerPrefebRef.GetComponent<PlayerOperation_BaseScript>();
-		scoreManagerRef2 = tempPlayerPrefebRef.GetComponent<PlayerOperation_ScoreManagerScript>();
+		tempPlayerPrefabRef=(GameObject)Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
+		baseScriptRef2 = tempPlayerPrefabRef.GetComponent<PlayerOperation_BaseScript>();
+		scoreManagerRef2 = tempPlayerPrefabRef.GetComponent<PlayerOperation_ScoreManagerScript>();
 		scoreManagerRef2.Init();
 		scoreManagerRef2.SetGameController(this);
 		scoreManagerRef2.setPlayerNameNumberCount(player2Name,2,totalPlayerInGame);
@@ -375,26 +375,26 @@ public class GameControllerScript : MonoBehaviour
 		
 		pinObjects = new ArrayList();
 		pinScripts = new ArrayList();
-		GameObject gOjbect,gObject2;
+		GameObject pinPosition,pinGameObject;
 
 		// Pins are numbered from 1 to match the scene markers Pin1_Position..Pin10_Position. The
 		// other loops here assume exactly 10 entries.
 		for(int i=0;i<10;i++)
 		{
-			gOjbect = GameObject.Find("Pin"+(i+1)+"_Position");
-			gObject2 = (GameObject)Instantiate(pinPrefab, gOjbect.transform.position, gOjbect.transform.rotation);
-			gObject2.name="pin_"+(i+1);			
+			pinPosition = GameObject.Find("Pin"+(i+1)+"_Position");
+			pinGameObject = (GameObject)Instantiate(pinPrefab, pinPosition.transform.position, pinPosition.transform.rotation);
+			pinGameObject.name="pin_"+(i+1);			
 			PinModel tempObj = new PinModel();
-			tempObj.setPinGO(gObject2);
-			tempObj.setPinRB(gObject2.GetComponent<Rigidbody>());
-			tempObj.setPinTR(gObject2.transform);
+			tempObj.setPinGO(pinGameObject);
+			tempObj.setPinRB(pinGameObject.GetComponent<Rigidbody>());
+			tempObj.setPinTR(pinGameObject.transform);
 			// The spawn pose is kept as home, the reference for re-standing pins and for judging
 			// which pins fell.
-			tempObj.setHomePosition(gObject2.transform.position);
-			tempObj.setHomeRotation(gObject2.transform.rotation);
+			tempObj.setHomePosition(pinGameObject.transform.position);
+			tempObj.setHomeRotation(pinGameObject.transform.rotation);
 			tempObj.setIsEnabled(true);
 			pinObjects.Add(tempObj);
-			pinScripts.Add(gObject2.GetComponent<PinScript>());
+			pinScripts.Add(pinGameObject.GetComponent<PinScript>());
 			
 		}
 		totalPinFalledInThrow=0;
@@ -569,21 +569,21 @@ public class GameControllerScript : MonoBehaviour
 
 	private void restandAllPins(){
 		muteAllAudioSource();
-		PinModel pinmoodelObj;
+		PinModel pinModelObj;
 		for(int i=0;i<10;i++){
-			pinmoodelObj = (PinModel)pinObjects[i];
+			pinModelObj = (PinModel)pinObjects[i];
 			// Pins set kinematic while knocked down must move again once re-stood.
-			pinmoodelObj.getPinRB().isKinematic=false;
+			pinModelObj.getPinRB().isKinematic=false;
 			
-			pinmoodelObj.getPinRB().velocity = Vector3.zero;
-			pinmoodelObj.getPinRB().angularVelocity = Vector3.zero;			
-			pinmoodelObj.getPinTR().rotation = Quaternion.identity;
+			pinModelObj.getPinRB().velocity = Vector3.zero;
+			pinModelObj.getPinRB().angularVelocity = Vector3.zero;			
+			pinModelObj.getPinTR().rotation = Quaternion.identity;
 			
-			pinmoodelObj.getPinTR().position= pinmoodelObj.getHomePosition();		
-			pinmoodelObj.getPinTR().rotation = pinmoodelObj.getHomeRotation();
+			pinModelObj.getPinTR().position= pinModelObj.getHomePosition();		
+			pinModelObj.getPinTR().rotation = pinModelObj.getHomeRotation();
 			
-			pinmoodelObj.setIsEnabled(true);
-			pinmoodelObj.getPinGO().active=true;
+			pinModelObj.setIsEnabled(true);
+			pinModelObj.getPinGO().active=true;
 		}
 	}
 
@@ -592,22 +592,22 @@ public class GameControllerScript : MonoBehaviour
 	/// rest of the frame.
 	/// </summary>
 	private void restandRemainingPins(){
-		PinModel pinmoodelObj;
+		PinModel pinModelObj;
 		for(int i=0;i<10;i++){
-			pinmoodelObj = (PinModel)pinObjects[i];			
-			pinmoodelObj.getPinRB().velocity = Vector3.zero;
-			pinmoodelObj.getPinRB().angularVelocity = Vector3.zero;			
-			pinmoodelObj.getPinTR().rotation = Quaternion.identity;	
+			pinModelObj = (PinModel)pinObjects[i];			
+			pinModelObj.getPinRB().velocity = Vector3.zero;
+			pinModelObj.getPinRB().angularVelocity = Vector3.zero;			
+			pinModelObj.getPinTR().rotation = Quaternion.identity;	
 			
-			if(pinmoodelObj.getIsEnabled()){
-				pinmoodelObj.getPinRB().isKinematic=false;
-				pinmoodelObj.getPinTR().position= pinmoodelObj.getHomePosition();
-				pinmoodelObj.getPinTR().rotation = pinmoodelObj.getHomeRotation();
-				pinmoodelObj.getPinGO().active=true;				
+			if(pinModelObj.getIsEnabled()){
+				pinModelObj.getPinRB().isKinematic=false;
+				pinModelObj.getPinTR().position= pinModelObj.getHomePosition();
+				pinModelObj.getPinTR().rotation = pinModelObj.getHomeRotation();
+				pinModelObj.getPinGO().active=true;				
 			}
 			else{
-				pinmoodelObj.getPinRB().isKinematic=true;
-				pinmoodelObj.getPinGO().active=false;
+				pinModelObj.getPinRB().isKinematic=true;
+				pinModelObj.getPinGO().active=false;
 			}				
 		}
 	}
@@ -618,24 +618,24 @@ public class GameControllerScript : MonoBehaviour
 	{
 		totalPinFalledInThrow=0;		//global variable
 
-		PinModel pinmoodelObj;
+		PinModel pinModelObj;
 		for(int i=0;i<10;i++){
-			pinmoodelObj = (PinModel)pinObjects[i];
+			pinModelObj = (PinModel)pinObjects[i];
 
-			if(pinmoodelObj.getIsEnabled()){
-				if(   findDistance(pinmoodelObj.getPinTR().position.y, pinmoodelObj.getHomePosition().y)>=0.2 ||
-				      findDistance(pinmoodelObj.getPinTR().position.x, pinmoodelObj.getHomePosition().x)>=0.75 ||
-				      findDistance(pinmoodelObj.getPinTR().position.z, pinmoodelObj.getHomePosition().z)>=0.75
+			if(pinModelObj.getIsEnabled()){
+				if(   findDistance(pinModelObj.getPinTR().position.y, pinModelObj.getHomePosition().y)>=0.2 ||
+				      findDistance(pinModelObj.getPinTR().position.x, pinModelObj.getHomePosition().x)>=0.75 ||
+				      findDistance(pinModelObj.getPinTR().position.z, pinModelObj.getHomePosition().z)>=0.75
 				      )
 				{
 					totalPinFalledInThrow++;				
-					pinmoodelObj.setIsEnabled(false);
+					pinModelObj.setIsEnabled(false);
 					continue;  //totalPinFalledInThrow++ will increment always for a pin to fall...
 				}
 			}
 			// Pins still standing stay enabled. Pins already down get here too, so they are
 			// enabled again and take part in the next scan.
-			pinmoodelObj.setIsEnabled(true);
+			pinModelObj.setIsEnabled(true);
 		}
 		 
 		if(currentPlayer==1){

@@ -104,7 +104,7 @@ public class MainManager : Cross.Singleton<MainManager> {
 		}
 	}
 
-	public bool VideoReadey()
+	public bool VideoReady()
 	{
 		return rewardVideo.IsReady;
 	}

@@ -9,7 +9,7 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 	public SetGuid setGuidScript;
 	
 	//properties used in mouse operations
-	bool mouseBeingTragged;
+	bool mouseBeingDragged;
 	Vector2 ballPosition2D_BeforeDragging,ballPosition2D_AfterDragging,guidPosition2D_BeforeDragging,prev2DMouseCursor;
 	bool mouseReleasedForVelocity;
 	float currentBallPos2D_y;
@@ -23,7 +23,7 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 		ballScript = (BallScript)FindObjectOfType(typeof(BallScript));
 		setGuidScript = (SetGuid)FindObjectOfType(typeof(SetGuid));
 		
-		mouseBeingTragged=false;
+		mouseBeingDragged=false;
 		mouseReleasedForVelocity=false;
 	}
 	
@@ -37,7 +37,7 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 				ballPosition2D_BeforeDragging = Input.mousePosition;				
 			}
 
-			mouseBeingTragged=true;
+			mouseBeingDragged=true;
 			prev2DMouseCursor = Input.mousePosition;
 		}
 
@@ -52,12 +52,12 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 				guidPosition2D_BeforeDragging = Input.mousePosition;
 			}	
 				
-			mouseBeingTragged=false;
+			mouseBeingDragged=false;
 			ballScript.SetMouseClickedOnBall(false);
 			setGuidScript.SetMouseClickedOnGuid(false);
 		}
 
-		if(ballScript.IsMouseClickedOnBall() && mouseBeingTragged){			//Mouse Drag  -- Position of BALL is being set with Horizontal movement				
+		if(ballScript.IsMouseClickedOnBall() && mouseBeingDragged){			//Mouse Drag  -- Position of BALL is being set with Horizontal movement				
 			
 			float dx = Input.mousePosition.x - prev2DMouseCursor.x;
 			float dy = Input.mousePosition.y - prev2DMouseCursor.y;
@@ -70,7 +70,7 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 			}			
 		}
 
-		if(setGuidScript.IsMouseClickedOnGuid() && mouseBeingTragged){						//Mouse Drag on Guid Image is Placed
+		if(setGuidScript.IsMouseClickedOnGuid() && mouseBeingDragged){						//Mouse Drag on Guid Image is Placed
 			float dx = Input.mousePosition.x - prev2DMouseCursor.x;
 			float dy = Input.mousePosition.y - prev2DMouseCursor.y;					
 			ballScript.SetDirection(setGuidScript.GetAim(Camera.main.ScreenToViewportPoint(Input.mousePosition)));
@@ -86,15 +86,15 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 		
 		if(mouseReleasedForVelocity){
 			
-			Vector2 ballVelociryVector =new Vector2();			
+			Vector2 ballVelocityVector =new Vector2();			
 			// The drag is scaled to a 480x800 reference screen, so the same gesture gives the same
 			// speed at any resolution; e.g. 200 px on a 1080-high screen becomes about 148.
 			float newPixelRatioWidth = 480.0f/Screen.width;		//MAIN USE OF YELLOW REAL DEVICE RESOLUTION		--24 JAN
 			float newPixelRatioHeight = 800.0f/Screen.height;
-			ballVelociryVector.y = (ballPosition2D_BeforeDragging.y-ballPosition2D_AfterDragging.y)*newPixelRatioHeight;		//used in calculation of height -- (h - h0) for velocity
-			ballVelociryVector.x = (ballPosition2D_BeforeDragging.x-ballPosition2D_AfterDragging.x)*newPixelRatioWidth;
+			ballVelocityVector.y = (ballPosition2D_BeforeDragging.y-ballPosition2D_AfterDragging.y)*newPixelRatioHeight;		//used in calculation of height -- (h - h0) for velocity
+			ballVelocityVector.x = (ballPosition2D_BeforeDragging.x-ballPosition2D_AfterDragging.x)*newPixelRatioWidth;
 			
-			if(ballScript.CheckAndApplyVelocity(ballVelociryVector)){
+			if(ballScript.CheckAndApplyVelocity(ballVelocityVector)){
 				// The guide hides only when the ball accepts the velocity.
 				setGuidScript.rotateObj.SetActive(false);
 			}

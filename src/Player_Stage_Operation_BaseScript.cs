@@ -10,7 +10,7 @@ public class Player_Stage_Operation_BaseScript : MonoBehaviour {
     public SetGuid setGuidScript;
 
     //Variables needed by Input Control System
-    private bool mouseBeingTragged = false; //Used to detect when the ball is being dragged
+    private bool mouseBeingDragged = false; //Used to detect when the ball is being dragged
 
     private Vector2 ballPosition2D_BeforeDragging; //To determine velocity
     private Vector2 ballPosition2D_AfterDragging;
@@ -32,7 +32,7 @@ public class Player_Stage_Operation_BaseScript : MonoBehaviour {
         setGuidScript = (SetGuid)FindObjectOfType(typeof(SetGuid));
 
         //Initialize the Input Control System variables
-        mouseBeingTragged = false;
+        mouseBeingDragged = false;
         mouseReleasedForVelocity = false;
     }
 
@@ -48,7 +48,7 @@ public class Player_Stage_Operation_BaseScript : MonoBehaviour {
                 //Update the position
                 ballPosition2D_BeforeDragging = Input.mousePosition;
             }
-            mouseBeingTragged = true; //After the mouse click, we assume that it is dragging
+            mouseBeingDragged = true; //After the mouse click, we assume that it is dragging
             prev2DMouseCursor = Input.mousePosition;
         }
 
@@ -69,13 +69,13 @@ public class Player_Stage_Operation_BaseScript : MonoBehaviour {
 
             // These flags are cleared after the checks above, because those checks still need the
             // clicked state.
-            mouseBeingTragged = false; //No longer dragging is assumed
+            mouseBeingDragged = false; //No longer dragging is assumed
             ballScript.SetMouseClickedOnBall(false); //No longer trace the ball
             setGuidScript.SetMouseClickedOnGuid(false);
         }
 
         //Check to see if the ball has been clicked and also mouse was being dragged
-		if (ballScript.IsMouseClickedOnBall() && mouseBeingTragged == true) {
+		if (ballScript.IsMouseClickedOnBall() && mouseBeingDragged == true) {
 			float dist_x = Input.mousePosition.x - prev2DMouseCursor.x;
 			float dist_y = Input.mousePosition.y - prev2DMouseCursor.y;
 
@@ -93,7 +93,7 @@ public class Player_Stage_Operation_BaseScript : MonoBehaviour {
 		}
 
 
-		if (setGuidScript.IsMouseClickedOnGuid() && mouseBeingTragged == true) {  
+		if (setGuidScript.IsMouseClickedOnGuid() && mouseBeingDragged == true) {  
 
 			float dist_x = Input.mousePosition.x - prev2DMouseCursor.x;
 			float dist_y = Input.mousePosition.y - prev2DMouseCursor.y;

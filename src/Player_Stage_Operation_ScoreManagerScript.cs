@@ -85,7 +85,7 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
         lastThrownBowl = 1;
 
         //Add a frame object for each frame in the game
-        for (int axz = 0; axz <= numberOfFrames; axz++)
+        for (int i = 0; i <= numberOfFrames; i++)
         {
             // The loop runs from 0 to numberOfFrames inclusive, so 5 frames make 6 entries.
             refGameFrame = new GameFrame();
@@ -118,10 +118,10 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
         lastThrownBowl = 1;
 
         //Reset the frame object of each frame in the game
-        for (int axz = 0; axz <= numberOfFrames; axz++)
+        for (int i = 0; i <= numberOfFrames; i++)
         {
             // numberOfFrames is not reset here, so frames added by Continue stay part of the game.
-            refGameFrame = (GameFrame)gameFrames[axz];
+            refGameFrame = (GameFrame)gameFrames[i];
             refGameFrame.Init();
         }
         for(int i = 0; i < arr_score_msg_under.Length; i++)

@@ -115,7 +115,7 @@ public class SaveData : MonoBehaviour
 	private const int TotalLoginCountDefault = 0;
 	private const string TotalLoginCountKey = "TotalLoginCountKey";
 
-	private const int StageRewardCountDefalt = 5;
+	private const int StageRewardCountDefault = 5;
 	private const string StageRewardCountKey = "StageRewardCountKey";
 
 	private void Awake()
@@ -603,7 +603,7 @@ public class SaveData : MonoBehaviour
 		get
 		{
 			// Starts at 5 when no value has been saved.
-			return EncryptedPlayerPrefs.LoadInt(StageRewardCountKey, StageRewardCountDefalt);
+			return EncryptedPlayerPrefs.LoadInt(StageRewardCountKey, StageRewardCountDefault);
 		}
 		set
 		{

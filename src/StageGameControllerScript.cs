@@ -22,7 +22,7 @@ public class StageGameControllerScript : MonoBehaviour
 	public GameObject ballPrefab;
 	public GameObject pinPrefab;
 	public GameObject playerOperationPrefab;
-	private GameObject tempPlayerPrefebRef;
+	private GameObject tempPlayerPrefabRef;
 	public GameObject scoreManagerParent;
 	private Player_Stage_Operation_ScoreManagerScript scoreManagerRef;
 	private Player_Stage_Operation_ScoreManagerScript scoreManagerRef2;
@@ -605,23 +605,23 @@ public class StageGameControllerScript : MonoBehaviour
 		
 		//initialize player management objects for score,animation
 		//player 1
-		tempPlayerPrefebRef = (GameObject)Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
+		tempPlayerPrefabRef = (GameObject)Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
 		// SetParent keeps the world position by default, so local position and scale are reset to
 		// sit at the parent's origin.
-		tempPlayerPrefebRef.transform.SetParent(scoreManagerParent.transform);
-		tempPlayerPrefebRef.transform.localPosition = Vector3.zero;
-		tempPlayerPrefebRef.transform.localScale = Vector3.one;
-		baseScriptRef = tempPlayerPrefebRef.GetComponent<Player_Stage_Operation_BaseScript>();
-		scoreManagerRef = tempPlayerPrefebRef.GetComponent<Player_Stage_Operation_ScoreManagerScript>();
+		tempPlayerPrefabRef.transform.SetParent(scoreManagerParent.transform);
+		tempPlayerPrefabRef.transform.localPosition = Vector3.zero;
+		tempPlayerPrefabRef.transform.localScale = Vector3.one;
+		baseScriptRef = tempPlayerPrefabRef.GetComponent<Player_Stage_Operation_BaseScript>();
+		scoreManagerRef = tempPlayerPrefabRef.GetComponent<Player_Stage_Operation_ScoreManagerScript>();
 		scoreManagerRef.Init();
 		scoreManagerRef.SetGameController(this);
 		scoreManagerRef.setPlayerNameNumberCount(player1Name, 1, totalPlayerInGame);
 		
 		//player 2
-		tempPlayerPrefebRef = (GameObject)Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
-		tempPlayerPrefebRef.transform.SetParent(scoreManagerParent.transform);
-		baseScriptRef2 = tempPlayerPrefebRef.GetComponent<Player_Stage_Operation_BaseScript>();
-		scoreManagerRef2 = tempPlayerPrefebRef.GetComponent<Player_Stage_Operation_ScoreManagerScript>();
+		tempPlayerPrefabRef = (GameObject)Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
+		tempPlayerPrefabRef.transform.SetParent(scoreManagerParent.transform);
+		baseScriptRef2 = tempPlayerPrefabRef.GetComponent<Player_Stage_Operation_BaseScript>();
+		scoreManagerRef2 = tempPlayerPrefabRef.GetComponent<Player_Stage_Operation_ScoreManagerScript>();
 		scoreManagerRef2.Init();
 		scoreManagerRef2.SetGameController(this);
 		scoreManagerRef2.setPlayerNameNumberCount(player2Name, 2, totalPlayerInGame);
@@ -759,7 +759,7 @@ public class StageGameControllerScript : MonoBehaviour
         // The rethrow button needs rewards left in the save, no rethrow used yet on this stage,
         // and a video ready. After BackScore raises reward, the button stays hidden until the
         // scene reloads.
-        rewardButton.SetActive(SaveData.StageRewardCount > 0 && reward <= 0 && MainManager.instance.VideoReadey());
+        rewardButton.SetActive(SaveData.StageRewardCount > 0 && reward <= 0 && MainManager.instance.VideoReady());
         menuButton.SetActive(true);
     }
 	
@@ -1113,7 +1113,7 @@ public class StageGameControllerScript : MonoBehaviour
             "continue_count",continuecount,
             "reward",reward,
             "time",(int)playtime,
-            "weight_num", wegihtNum,
+            "weight_num", weightNum,
             "curve_num", curvenum,
             "leaving", -1,
             "line_num", linenum,
@@ -1290,30 +1290,30 @@ public class StageGameControllerScript : MonoBehaviour
         curveMaterial.mainTexture = Resources.Load("curveline_" + curvenum + "_" + linenum) as Texture2D;
         linenumText.text = linenum.ToString();
     }
-    private int wegihtNum = 1;
+    private int weightNum = 1;
     public UILabel wegihttext;
     /// <summary>
     /// The weight number cycles through 1 to 8 and is applied to the ball's mass at once.
     /// </summary>
     private void PlusWeight()
     {
-        wegihtNum++;
-        if (wegihtNum > 8)
+        weightNum++;
+        if (weightNum > 8)
         {
-            wegihtNum = 1;
+            weightNum = 1;
         }
         SetWeight(aBall.GetComponent<Rigidbody>());
-        wegihttext.text = wegihtNum.ToString();
+        wegihttext.text = weightNum.ToString();
     }
     private void MinusWeight()
     {
-        wegihtNum--;
-        if (wegihtNum <= 0)
+        weightNum--;
+        if (weightNum <= 0)
         {
-            wegihtNum = 8;
+            weightNum = 8;
         }
         SetWeight(aBall.GetComponent<Rigidbody>());
-        wegihttext.text = wegihtNum.ToString();
+        wegihttext.text = weightNum.ToString();
     }
     /// <summary>
     /// Weight numbers 1 to 8 map to a mass of 10.5 to 13.7, so number 5 gives 12.3. Any other
@@ -1332,7 +1332,7 @@ public class StageGameControllerScript : MonoBehaviour
     8、13.7kg
     */
         float weight = 10.5f;
-        switch (wegihtNum)
+        switch (weightNum)
         {
             case 1:
                 weight = 10.5f;
@@ -1378,7 +1378,7 @@ public class StageGameControllerScript : MonoBehaviour
     {
       
         //重さ
-        wegihtNum = SaveData.instance.data.ballSet[SaveData.instance.data.selectBall - 1][2];
+        weightNum = SaveData.instance.data.ballSet[SaveData.instance.data.selectBall - 1][2];
         SetWeight(aBall.GetComponent<Rigidbody>());
         linenum = SaveData.instance.data.ballSet[SaveData.instance.data.selectBall - 1][1];
         curvenum = SaveData.instance.data.ballSet[SaveData.instance.data.selectBall - 1][0];
@@ -1425,7 +1425,7 @@ public class StageGameControllerScript : MonoBehaviour
             "continue_count", continuecount,
             "reward", reward,
             "time", (int)playtime,
-            "weight_num", wegihtNum,
+            "weight_num", weightNum,
             "curve_num", curvenum,
             "leaving", scoreManagerRef.GetCurrentScore(),
             "line_num", linenum,
