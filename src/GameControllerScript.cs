@@ -349,10 +349,10 @@ public class GameControllerScript : MonoBehaviour
 	void initializeGameObjects()
 	{
 		ballStartPoint = GameObject.Find("BALL_START_POSITION");
-		aBall= (GameObject)Instantiate(ballPrefab, ballStartPoint.transform.position, ballStartPoint.transform.rotation);
+		aBall= Instantiate(ballPrefab, ballStartPoint.transform.position, ballStartPoint.transform.rotation);
 		aBall.name="strike_ball";
 		
-		tempPlayerPrefabRef=(GameObject)Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
+		tempPlayerPrefabRef=Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
 		baseScriptRef = tempPlayerPrefabRef.GetComponent<PlayerOperation_BaseScript>();
 		scoreManagerRef = tempPlayerPrefabRef.GetComponent<PlayerOperation_ScoreManagerScript>();
 		scoreManagerRef.Init();
@@ -360,7 +360,7 @@ public class GameControllerScript : MonoBehaviour
 		scoreManagerRef.setPlayerNameNumberCount(player1Name,1,totalPlayerInGame);
 		
 
-		tempPlayerPrefabRef=(GameObject)Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
+		tempPlayerPrefabRef=Instantiate(playerOperationPrefab, this.transform.position, Quaternion.identity);
 		baseScriptRef2 = tempPlayerPrefabRef.GetComponent<PlayerOperation_BaseScript>();
 		scoreManagerRef2 = tempPlayerPrefabRef.GetComponent<PlayerOperation_ScoreManagerScript>();
 		scoreManagerRef2.Init();
@@ -382,7 +382,7 @@ public class GameControllerScript : MonoBehaviour
 		for(int i=0;i<10;i++)
 		{
 			pinPosition = GameObject.Find("Pin"+(i+1)+"_Position");
-			pinGameObject = (GameObject)Instantiate(pinPrefab, pinPosition.transform.position, pinPosition.transform.rotation);
+			pinGameObject = Instantiate(pinPrefab, pinPosition.transform.position, pinPosition.transform.rotation);
 			pinGameObject.name="pin_"+(i+1);			
 			PinModel tempObj = new PinModel();
 			tempObj.setPinGO(pinGameObject);

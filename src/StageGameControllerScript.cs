@@ -600,12 +600,12 @@ public class StageGameControllerScript : MonoBehaviour
 	private void initializeGameObjects()
 	{
 		ballStartPoint = GameObject.Find("BALL_START_POSITION");
-		aBall = (GameObject)Instantiate(ballPrefab, ballStartPoint.transform.position, ballStartPoint.transform.rotation);
+		aBall = Instantiate(ballPrefab, ballStartPoint.transform.position, ballStartPoint.transform.rotation);
 		aBall.name = "strike_ball";
 		
 		//initialize player management objects for score,animation
 		//player 1
-		tempPlayerPrefabRef = (GameObject)Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
+		tempPlayerPrefabRef = Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
 		// SetParent keeps the world position by default, so local position and scale are reset to
 		// sit at the parent's origin.
 		tempPlayerPrefabRef.transform.SetParent(scoreManagerParent.transform);
@@ -618,7 +618,7 @@ public class StageGameControllerScript : MonoBehaviour
 		scoreManagerRef.setPlayerNameNumberCount(player1Name, 1, totalPlayerInGame);
 		
 		//player 2
-		tempPlayerPrefabRef = (GameObject)Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
+		tempPlayerPrefabRef = Instantiate(playerOperationPrefab, transform.position, Quaternion.identity);
 		tempPlayerPrefabRef.transform.SetParent(scoreManagerParent.transform);
 		baseScriptRef2 = tempPlayerPrefabRef.GetComponent<Player_Stage_Operation_BaseScript>();
 		scoreManagerRef2 = tempPlayerPrefabRef.GetComponent<Player_Stage_Operation_ScoreManagerScript>();
@@ -642,7 +642,7 @@ public class StageGameControllerScript : MonoBehaviour
 			GameObject aPinPositionTransform, pinGameObject;			
 			
 			aPinPositionTransform = GameObject.Find("Pin" + (i+1) + "_Position");
-			pinGameObject = (GameObject) Instantiate(pinPrefab, aPinPositionTransform.transform.position, aPinPositionTransform.transform.rotation);
+			pinGameObject = Instantiate(pinPrefab, aPinPositionTransform.transform.position, aPinPositionTransform.transform.rotation);
 			pinGameObject.name = "pin_" + (i+1);
 			
 			PinModel aPinModel = new PinModel();

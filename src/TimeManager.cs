@@ -28,16 +28,16 @@ public class TimeManager : MonoBehaviour
         // 36,000,000,000 ticks gives 3600 s. This is skipped when no logout time was ever saved.
         if (SaveData.logOutTime != new DateTime().Ticks)
         {
-             minustime = ((long)loginTime - (long)SaveData.logOutTime) / 10000000L;
+             minustime = (loginTime - SaveData.logOutTime) / TimeSpan.TicksPerSecond;
         }
 		
 		CalculationTimer(minustime);
 
-        SaveData.logOutTime = (long)loginTime;
+        SaveData.logOutTime = loginTime;
 
         logintimefront = System.DateTime.Now;
 
-        logintime = new System.DateTime((long)loginTime);
+        logintime = new System.DateTime(loginTime);
 
         firstflag = true;
 
@@ -51,7 +51,7 @@ public class TimeManager : MonoBehaviour
 
 
 
-			long minustime = ((long)DateTime.Now.Ticks - (long)logouttime.Ticks) / 10000000L;
+			long minustime = (DateTime.Now.Ticks - logouttime.Ticks) / TimeSpan.TicksPerSecond;
 			CalculationTimer (minustime);
 		
 		}
