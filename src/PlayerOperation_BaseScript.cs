@@ -71,8 +71,6 @@ public class PlayerOperation_BaseScript : MonoBehaviour {
 		}
 
 		if(setGuidScript.IsMouseClickedOnGuid() && mouseBeingDragged){						//Mouse Drag on Guid Image is Placed
-			float dx = Input.mousePosition.x - prev2DMouseCursor.x;
-			float dy = Input.mousePosition.y - prev2DMouseCursor.y;					
 			ballScript.SetDirection(setGuidScript.GetAim(Camera.main.ScreenToViewportPoint(Input.mousePosition)));
 		}
 

@@ -209,7 +209,7 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 		if( currentBowl == 1 ) refGameFrame.doneFirstThrow = true;
 		if( currentBowl == 2 ) refGameFrame.doneSecondThrow = true;
 		
-		if( currentFrame == 10 && currentBowl > 2 ) 
+		if( currentFrame == numberOfFrames && currentBowl > 2 ) 
 			refGameFrame.doneBonusThrow = true;
 			
 		

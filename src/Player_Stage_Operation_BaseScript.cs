@@ -95,9 +95,6 @@ public class Player_Stage_Operation_BaseScript : MonoBehaviour {
 
 		if (setGuidScript.IsMouseClickedOnGuid() && mouseBeingDragged == true) {  
 
-			float dist_x = Input.mousePosition.x - prev2DMouseCursor.x;
-			float dist_y = Input.mousePosition.y - prev2DMouseCursor.y;
-
 			ballScript.SetDirection(setGuidScript.GetAim (Camera.main.ScreenToViewportPoint(Input.mousePosition)));
 
 		}
