@@ -386,10 +386,6 @@ public class Ball_Stage_Script : MonoBehaviour {
 	{
 		gameControlScript.warp1.SetActive(false);
 		gameControlScript.warp2.SetActive(false);
-		
-		
-		gameControlScript.warp1.SetActive(false);
-		gameControlScript.warp2.SetActive(false);
 		renderer.enabled = true;
 		
 		collider.enabled = true;

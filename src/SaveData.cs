@@ -125,7 +125,6 @@ public class SaveData : MonoBehaviour
 		Load();
 		// 現在リストのページを現在クリア中のステージに合わせる.
 		StageSelectManager.pageNo = instance.data.stageStar.Count / 100;
-		StageSelectManager.pageNo = instance.data.stageStar.Count / 100;
 		// Keep the page within the last page. With stageTotal 300 the highest page is 2, so 300 or
 		// more star entries still open page 2.
 		if (StageSelectManager.pageNo > StageData.stageTotal / 100 - 1)
@@ -189,15 +188,6 @@ public class SaveData : MonoBehaviour
 		string[] pcol = Pt_Color.Split('_');
 
 		// Same padding against the colour price table.
-		data.pt_Color = ListExchange(pcol);
-		if (data.pt_Color.Count < ConstantData.colorPrice_List.Length)
-		{
-			while (data.pt_Color.Count <= ConstantData.colorPrice_List.Length)
-			{
-				data.pt_Color.Add(0);
-			}
-		}
-
 		data.pt_Color = ListExchange(pcol);
 		if (data.pt_Color.Count < ConstantData.colorPrice_List.Length)
 		{
