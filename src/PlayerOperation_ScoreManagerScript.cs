@@ -476,7 +476,6 @@ public class PlayerOperation_ScoreManagerScript : MonoBehaviour
 		int totalScore = 0;
 		for( int i = 1; i <= currentFrame; i ++  )
 		{
-			GameFrame tempFrm = (GameFrame)gameFrames[i-1];
 			if( i == numberOfFrames ) // frame 10
 			{
 				if( GetDidThrow(i, 1) )

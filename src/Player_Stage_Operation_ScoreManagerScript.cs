@@ -483,8 +483,6 @@ public class Player_Stage_Operation_ScoreManagerScript : MonoBehaviour {
         // strike or spare writes nothing yet.
         for (int i = 1; i <= currentFrame; i++)
         {
-            GameFrame gameFrame = (GameFrame)gameFrames[i - 1];
-
             //We don't want to print the cell value if there are no throws for this cell!
 
             //This is the main score column
